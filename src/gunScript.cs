@@ -111,9 +111,7 @@ public class gunScript : MonoBehaviour
         Target target = hitInfo.transform.GetComponent<Target>();
         if (target != null)
         {
-            // Damage is fixed at 50 here, so gunData.damage has no effect; a 100-health Target
-            // dies on the second hit.
-            target.TakeDamage(50f);
+            target.TakeDamage(gunData.damage);
         }
 
         if (hitInfo.rigidbody != null)
