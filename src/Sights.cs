@@ -50,6 +50,7 @@ public class Sights : MonoBehaviour
     {
         timeStartedLerping = Time.time;
         startLerpAim = true;
+        stopLerpAim = false;
     }
 
     public void exitAim()

@@ -79,6 +79,10 @@ public class GunTests
         scene.Run("x20");
         Assert.True(scene.gun.localPosition == Vector3.zero);
         Assert.True(scene.gun.localRotation * Vector3.forward == Vector3.forward);
+        scene.Run("Mouse1 x20");
+        scene.Run("x3");
+        scene.Run("Mouse1 x20");
+        Assert.True(scene.gun.localPosition == scene.gunData.sightingPos);
     }
 
     [Fact]
